@@ -712,7 +712,7 @@ namespace PcanView
 			}
 			catch{}
 
-			// Set after construction, so SetLocations in the constructor used the default of 20.
+			// The constructor already starts with a button height of 16; this sets it again.
 			RcvPicBox1.ButtonHeight = 16;
 			XmtPicBox1.ButtonHeight = 16;
 		}
@@ -1033,6 +1033,7 @@ namespace PcanView
 						if ((((byte)msgInfo.bMsgType)&((byte)TPCANMessageType.PCAN_MESSAGE_RTR))!=0)
 						{
 							msgInfo.Data64 = 0;
+							RegisterErrors(m_XmtMsgList.AnswerRTR(msgInfo.dwID, msgInfo.bLen, (msgInfo.bMsgType & TPCANMessageType.PCAN_MESSAGE_EXTENDED) != 0));
 						}
 						else
 						{

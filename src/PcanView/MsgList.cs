@@ -589,7 +589,6 @@ namespace PcanView
         public override void UpdateListView()
         {
             int i, j;
-            uint v;
             string s;
             TRcvMsg Msg;
             ListViewItem lstViewItem;
@@ -620,16 +619,10 @@ namespace PcanView
                         }
                         else
                         {
-                            // Row text has the form "<hex>h". Stripping the "h" and adding "0x"
-                            // turns "1A3h" into 0x1A3 = 419. Convert.ToUInt32 with base 16 accepts
-                            // the "0x" prefix; any other text in column 0 throws FormatException.
-                            s = m_View.Items[j].Text;
-                            s = s.Substring(0, s.Length - 1); //remove the trailing 'h'
-                            s = "0x" + s;
-                            v = Convert.ToUInt32(s, 16);
-                            // Rows are matched by id only. When a message's row differs from its
-                            // list position, the row found in the view wins.
-                            fNew = (v == Msg.m_CanMsg.dwID);
+                            // Rows are matched by the message they were made for, so frames of one
+                            // id but another type keep their own rows. When a message's row differs
+                            // from its list position, the row found in the view wins.
+                            fNew = (m_View.Items[j].Tag == Msg);
                             if (fNew)
                             {
                                 if (j != i)
@@ -650,6 +643,7 @@ namespace PcanView
                         lstViewItem.Text = String.Format("{0}h", Msg.m_CanMsg.dwID.ToString("X8"));
                     else
                         lstViewItem.Text = String.Format("{0}h", Msg.m_CanMsg.dwID.ToString("X3"));
+                    lstViewItem.Tag = Msg;
                     lstViewItem.SubItems.Add(Msg.m_CanMsg.bLen.ToString());
                     Msg.DataToHex(out s);
                     lstViewItem.SubItems.Add(s);
@@ -1313,7 +1307,6 @@ namespace PcanView
         public override void UpdateListView()
         {
             int i, j;
-            uint v;
             string s;
             TXmtMsg Msg;
             ListViewItem lstViewItem;
@@ -1341,12 +1334,9 @@ namespace PcanView
                         }
                         else
                         {
-                            s = m_View.Items[j].Text;
-                            // TrimEnd drops every trailing 'h'. The uppercase hex digits from "X3"
-                            // and "X8" never end in 'h', so only the suffix is removed.
-                            s = s.TrimEnd('h'); //last char is the 'h'
-                            v = Convert.ToUInt32(s, 16);
-                            fNew = (v == Msg.m_CanMsg.dwID);
+                            // Rows are matched by the message they were made for, as entries
+                            // of one id can differ in length, type or data.
+                            fNew = (m_View.Items[j].Tag == Msg);
 
                             if (fNew)
                             {
@@ -1366,6 +1356,7 @@ namespace PcanView
                         lstViewItem.Text = String.Format("{0}h", Msg.m_CanMsg.dwID.ToString("X8"));
                     else
                         lstViewItem.Text = String.Format("{0}h", Msg.m_CanMsg.dwID.ToString("X3"));
+                    lstViewItem.Tag = Msg;
                     lstViewItem.SubItems.Add(Msg.m_CanMsg.bLen.ToString());
                     Msg.DataToHex(out s);
                     lstViewItem.SubItems.Add(s);
