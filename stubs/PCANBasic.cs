@@ -72,9 +72,11 @@ namespace Peak.Can.Basic
             return null;
         }
 
+        private static readonly int m_ProcessId = Process.GetCurrentProcess().Id;
+
         private static string Writer(byte Channel)
         {
-            return Process.GetCurrentProcess().Id + "." + Channel;
+            return m_ProcessId + "." + Channel;
         }
 
         private static FileStream OpenBus(FileMode mode, FileAccess access)
