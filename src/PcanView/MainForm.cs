@@ -1056,9 +1056,8 @@ namespace PcanView
 		// send a message of the XMT-List if the time for the message has been expired
 		private void SendCheck()
 		{
-			// Sends every periodic message that is due within the next 500 ms, one per pass, and
-			// always picks the earliest next send time; a period of 0 or a paused message is
-			// skipped.
+			// Sends every periodic message that is due, one per pass, and always picks the earliest
+			// next send time; a period of 0 or a paused message is skipped.
 			try 
 			{
 				int i;
@@ -1085,9 +1084,7 @@ namespace PcanView
 							nearestMsg = msg;
 						}
 					}
-					// 0x1F4 is 500 ms, so messages are sent up to 500 ms early instead of waiting
-					// for the next tick.
-					if ((nearestMsg != null) && (dwWaitTime <= dwNow+0x1F4))	// don't wait longer than 500ms
+					if ((nearestMsg != null) && (dwWaitTime <= dwNow))	// send when the message is due
 					{
 						nearestMsg.Send(TSendReason.srTime);
 						fMsgSent = true;		// recompute wait time in the next cycle
@@ -1505,12 +1502,12 @@ namespace PcanView
 			cx = Convert.ToInt32(s.Width);
 			cy = Convert.ToInt32(g.MeasureString(((Panel)sender).Text, this.Font).Height);
 
-			// When text is wider than its panel, panel 0 is widened and the others are moved
-			// right. The new width always goes to panel 0, whichever panel is painting.
+			// When text is wider than its panel, the painting panel is widened and the others are
+			// moved right.
 			if (cx > x)
 			{
 				x = cx + 18;
-				sbPanels[0].Width = x;
+				((Panel)sender).Width = x;
 				for (i = 1; i < 4; i ++)
 				{
 					sbPanels[i].Left = sbPanels[i-1].Left + sbPanels[i-1].Width + 2;

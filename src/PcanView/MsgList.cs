@@ -550,9 +550,8 @@ namespace PcanView
 
             for (i = AColFrom; i < m_View.Columns.Count; i++)
             {
-                // Only subitems the row already has are written. Rows built in UpdateListView stop
-                // at the event count, so the remote-request columns are skipped here rather than
-                // added.
+                // Only subitems the row already has are written; rows built in UpdateListView hold
+                // every column, the remote-request ones included.
                 if (i < m_View.Items[ALineNo].SubItems.Count)
                 {
                     s = m_View.Items[ALineNo].SubItems[i].Text;
@@ -650,10 +649,14 @@ namespace PcanView
 
                     lstViewItem.SubItems.Add(Msg.m_dwEventPeriod.ToString());
                     lstViewItem.SubItems.Add(Msg.m_dwEventCount.ToString());
+                    lstViewItem.SubItems.Add(Msg.m_dwRTRPeriod.ToString());
+                    lstViewItem.SubItems.Add(Msg.m_dwRTREventCount.ToString());
 
-                    // Rows are appended at the end here, unlike in the transmit list, which
-                    // inserts at the list position.
-                    lstViewItem = m_View.Items.Add(lstViewItem);
+                    // A missing row is inserted at the list position, as in the transmit list.
+                    if (i < m_View.Items.Count)
+                        lstViewItem = m_View.Items.Insert(i, lstViewItem);
+                    else
+                        lstViewItem = m_View.Items.Add(lstViewItem);
                     Msg.m_nRow = lstViewItem.Index;
                 }
             }
@@ -961,7 +964,7 @@ namespace PcanView
                         (Msg.bLen != XmtMsg.m_CanMsg.bLen));
             XmtMsg.m_CanMsg = Msg;
             if (XmtMsg.m_fChanged)
-                UpdateListViewItem(2, XmtMsg.m_nRow);
+                UpdateListViewItem(1, XmtMsg.m_nRow);
             else
                 UpdateListViewItem(3, XmtMsg.m_nRow);
         }

@@ -645,8 +645,8 @@ namespace PcanView
 					    // Data
 					    //
 					    m_Msg.Data64 = 0;
-					    // All eight boxes are read whatever the length, hidden ones included.
-					    for (int i = 0; i < 8; i++)
+					    // Only the boxes within the length are read.
+					    for (int i = 0; i < m_Msg.bLen; i++)
 					    {
                             if (m_DataEdit[i].TextLength > 0)
 						    {

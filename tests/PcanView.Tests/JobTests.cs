@@ -117,10 +117,9 @@ namespace PcanView.Tests
             Received();
             Tick();
 
-            string[] row = Row(XmtList, 0);
-            Assert.True(int.Parse(row[4]) > 0);
-            Assert.Equal("Time", row[5]);
-            Assert.Contains(Received(), m => m.ID == 0x1A0 && m.DATA[0] == 0xAA);
+            Assert.Equal(new[] { "1", "Time" }, Row(XmtList, 0).Skip(4));
+            TPCANMsg m = Assert.Single(Received());  // due now, the next one a period later
+            Assert.Equal(new uint[] { 0x1A0, 0xAA }, new uint[] { m.ID, m.DATA[0] });
         }
 
         [Fact]
@@ -162,6 +161,16 @@ namespace PcanView.Tests
             Assert.Equal(new[] { "001ABCDEh", "2", "01 7F", "250" }, Row(XmtList, 0).Take(4));
             Tick();
             Assert.Empty(Received());
+
+            Answer<TEditMsgDlg>(d =>
+            {
+                Get<NumericUpDown>(d, "LenUpDown").Value = 1;
+                Press(d, "OkButton");
+            });
+            XmtKey(Keys.Return);
+            Assert.Equal(new[] { "001ABCDEh", "1", "01" }, Row(XmtList, 0).Take(3));
+            NewMsg("1ABCDE", "0", "01");  // the shortened frame is the same entry
+            Assert.Equal(1, XmtList.Items.Count);
         }
 
         [Fact]

@@ -108,7 +108,7 @@ namespace PcanView.Tests
         }
 
         [Fact]
-        public void ReceiveListKeepsFrameTypesOfOneIdApart()
+        public void ReceiveListKeepsFrameTypesOfOneIdApartInIdOrder()
         {
             Connect();
             Send(0x123, TPCANMessageType.PCAN_MESSAGE_STANDARD, 1);
@@ -121,11 +121,7 @@ namespace PcanView.Tests
             Tick();
 
             string[] rows = Enumerable.Range(0, RcvList.Items.Count).Select(i => string.Join("|", Row(RcvList, i).Take(3).Concat(Row(RcvList, i).Skip(4)))).ToArray();
-            Assert.Equal(4, rows.Length);
-            Assert.Contains("123h|1|05|2", rows);
-            Assert.Contains("200h|1|02|1", rows);
-            Assert.Contains("123h|0||0", rows);
-            Assert.Contains("00000123h|1|04|2", rows);
+            Assert.Equal(new[] { "123h|1|05|2|0|0", "123h|0||0|0|1", "00000123h|1|04|2|0|0", "200h|1|02|1|0|0" }, rows);
         }
 
         [Fact]
@@ -140,6 +136,14 @@ namespace PcanView.Tests
             Form.DisplayErrors();
             Assert.Equal("QXmtFull: 1", Panel("SbPanelQXmtFull"));
             Assert.Equal("BUSHEAVY", Panel("SbPanelBusStatus"));
+
+            int infoWidth = Get<Panel>(Form, "SbPanelInfo").Width;
+            Set(Form, "m_nOverruns", 99999);
+            Form.RegisterErrors(TPCANStatus.PCAN_ERROR_OVERRUN);
+            Form.DisplayErrors();
+            Get<Panel>(Form, "SbPanelOverruns").Refresh();  // a text too wide widens its own panel
+            Assert.Equal(infoWidth, Get<Panel>(Form, "SbPanelInfo").Width);
+            Assert.True(Get<Panel>(Form, "SbPanelOverruns").Width > 100);
 
             Set(Form, "m_nOverruns", 999999);
             Form.RegisterErrors(TPCANStatus.PCAN_ERROR_OVERRUN);

@@ -25,7 +25,7 @@ namespace Peak.Can.Basic
         /// <summary> Baudrate = 10 kBit/s. </summary>  
         PCAN_BAUD_10K  = 0x672F,
         /// <summary> Baudrate = 5 kBit/s. </summary>  
-        PCAN_BAUD_5K   = 0x7F2F,
+        PCAN_BAUD_5K   = 0x7F7F,
     }
 
     /// <summary>
