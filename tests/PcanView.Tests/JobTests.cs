@@ -119,7 +119,8 @@ namespace PcanView.Tests
 
             Assert.Equal(new[] { "1", "Time" }, Row(XmtList, 0).Skip(4));
             TPCANMsg m = Assert.Single(Received());  // due now, the next one a period later
-            Assert.Equal(new uint[] { 0x1A0, 0xAA }, new uint[] { m.ID, m.DATA[0] });
+            Assert.Equal(0x1A0u, m.ID);
+            Assert.Equal(0xAA, m.DATA[0]);
         }
 
         [Fact]
