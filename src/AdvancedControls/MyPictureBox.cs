@@ -49,11 +49,11 @@ namespace AdvancedControls
 			m_nButtonWidth = 16;
 
 			m_EmbeddedPic = new PictureBox();
-			// Parent, not this control, so its Top of 22 is measured from the parent's origin
-			// rather than from this box.
+			// Parent, not this control, so its place is this box's place on the parent, 22 pixels
+			// down.
 			m_EmbeddedPic.Parent = Parent;
-			m_EmbeddedPic.Top = 22;
-			m_EmbeddedPic.Left = 0;
+			m_EmbeddedPic.Top = Top+22;
+			m_EmbeddedPic.Left = Left;
 			m_EmbeddedPic.Height = Height-22;
 			m_EmbeddedPic.Width = Width;
 			m_EmbeddedPic.SizeMode = PictureBoxSizeMode.CenterImage;
@@ -92,8 +92,6 @@ namespace AdvancedControls
 		protected override void OnPaint(PaintEventArgs pe) 
 		{
 			Graphics gr = pe.Graphics;
-			// The pen and brush are never disposed, so each repaint leaves GDI objects for the
-			// finalizer.
 			Pen p = new Pen(Color.White);
 			Rectangle r;
 			SolidBrush sb = new SolidBrush(Color.Gray);
@@ -119,6 +117,8 @@ namespace AdvancedControls
 				r = new Rectangle(m_nButtonLeft,m_nButtonTop+m_nButtonHeight/2-1+3,m_nButtonWidth,m_nButtonHeight/4);
 				gr.FillRectangle(sb,r);
 			}
+			p.Dispose();
+			sb.Dispose();
 
 			if (PaintHandler != null) {
 				PaintHandler(this,pe);

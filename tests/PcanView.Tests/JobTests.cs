@@ -1,7 +1,9 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using AdvancedControls;
 using Peak.Can.Basic;
 using PcanView;
 using Xunit;
@@ -286,6 +288,9 @@ namespace PcanView.Tests
 
             Form.OnRcvLVKeyDown(RcvList, new KeyEventArgs(Keys.Add));
             Assert.False(Get<Panel>(Form, "XmtPanel").Visible);
+
+            MyPictureBox box = new MyPictureBox(Get<Panel>(Form, "RcvPanel"), new Rectangle(10, 30, 22, 100), TButtonPosition.bpTop);
+            Assert.Equal(new Point(10, 52), box.EmbeddedPicture.Location);  // under its own title strip
         }
 
         [Fact]
