@@ -848,7 +848,7 @@ namespace PcanView
 						}
 
 					}
-					catch{}					
+					catch{ m_MyBus=0; }	// a driver call that throws leaves the channel unopened
 				}
 			}
 			finally
@@ -1128,10 +1128,11 @@ namespace PcanView
 				{
 					res = PCANBasic.Initialize(m_MyBus, m_wBaud);
 				}
-				// if there is an error during reconnection we cannot handle it here...
+				// an error during reconnection leaves the program not connected
 				if (res!=0)
 				{
 					m_MyBus=0;
+					UpdateConnectionInfo();
 					return;
 				} 
 				Timer1.Enabled = fOldEnable;
@@ -1580,6 +1581,7 @@ namespace PcanView
 				rect = new Rectangle(0,0,x-1,y-2);			// make room for 2 Pixel of border
 				g.DrawRectangle(p,rect);
 			}
+			p.Dispose(); b.Dispose(); SbRed.Dispose(); imgAtr.Dispose();
 
 		}
 

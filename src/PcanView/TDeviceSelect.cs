@@ -115,6 +115,7 @@ namespace PcanView
   		}
     	catch {
     	}
+    	p.Dispose();
 		}	
 
 		public TDeviceSelect()
@@ -390,7 +391,7 @@ namespace PcanView
    				}
    			}
     		// With no channels found the device list stays empty and OK later throws inside the
-    		// closing handler, which swallows it.
+    		// closing handler, which keeps the dialog open.
     		if (aHwBus.Count>0) {
          DeviceComboBox.DataSource = aHwBus;
          DeviceComboBox.DisplayMember = "HwStateName";
@@ -508,7 +509,7 @@ namespace PcanView
    
 		/// <summary>
 		/// On OK the hex box, not the combo box, decides the rate, and a parse failure skips every
-		/// remaining assignment.
+		/// remaining assignment and keeps the dialog open.
 		/// </summary>
 		private void TDeviceSelect_Closing(object sender, CancelEventArgs e) {
   		if (this.DialogResult == System.Windows.Forms.DialogResult.OK) {
@@ -524,6 +525,7 @@ namespace PcanView
     			m_sBusName = ((HwBus)DeviceComboBox.SelectedItem).HwBusName; 
     		}
     		catch {
+    			e.Cancel = true;
     		}
    		}
 		}

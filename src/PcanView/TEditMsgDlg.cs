@@ -566,7 +566,18 @@ namespace PcanView
                     //
                     if (IdEdit.TextLength > 0)
                     {
-                        m_Msg.dwID = Convert.ToUInt32(IdEdit.Text, 16);
+                        try
+                        {
+                            m_Msg.dwID = Convert.ToUInt32(IdEdit.Text, 16);
+                        }
+                        catch
+                        {
+                            IdEdit.Text = "000";
+                            IdEdit.SelectAll();
+                            IdEdit.Focus();
+                            e.Cancel = true;
+                            return;
+                        }
                     }
                     else
 				    {
@@ -799,7 +810,16 @@ namespace PcanView
             // just chosen a standard frame.
             if (!ExtendedBox.Checked) // switch from Extended to Standard ?
 	        {
-		        UInt32 dwID = Convert.ToUInt32(IdEdit.Text, 16);
+		        UInt32 dwID;
+		        try
+		        {
+		            dwID = Convert.ToUInt32(IdEdit.Text, 16);
+		        }
+		        catch
+		        {
+		            // An empty or unparsable ID has nothing to cut; the check on OK rejects it.
+		            return;
+		        }
 		        // E.g. "1ABC" is cut to "7FF" when switching to standard.
 		        if (dwID > 0x7FF)
 		        {

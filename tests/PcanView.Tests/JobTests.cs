@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -54,14 +55,19 @@ namespace PcanView.Tests
         }
 
         [Fact]
-        public void ConnectWithUnparsableUserBtrFails()
+        public void ConnectKeepsAnUnparsableUserBtrAndFailsOnALockedChannel()
         {
             string message = null;
+            bool staysOpen = false;
             Answer<TDeviceSelect>(d =>
             {
                 Get<ComboBox>(d, "DeviceComboBox").SelectedIndex = 16;
                 Get<ComboBox>(d, "BaudComboBox").SelectedIndex = 9;  // User
                 Get<TextBox>(d, "BaudEdit").Text = "XYZ";
+                Press(d, "OKButton");
+                staysOpen = d.Visible;
+                Get<ComboBox>(d, "BaudComboBox").SelectedIndex = 2;
+                Get<ComboBox>(d, "DeviceComboBox").SelectedIndex = 17;  // USBBUS2, the other node's
                 Answer<Form>(box =>
                 {
                     message = Get<string>(box, "msgbox_text");  // Mono's message box
@@ -71,9 +77,18 @@ namespace PcanView.Tests
             });
             Click("ClientConnect_Click");
 
-            Assert.Contains("Could not connect to hardware", message);
+            Assert.True(staysOpen);
+            Assert.Contains("Could not connect to hardware USBBUS2", message);
             Assert.Equal("Not connected", Panel("SbPanelInfo"));
             Assert.False(Form.ButtonNew.Enabled);
+
+            // A driver call that throws, here on a bus file that can't be opened.
+            File.Delete(PCANBasic.BusFile);
+            Directory.CreateDirectory(PCANBasic.BusFile);
+            try { Connect(); }
+            finally { Directory.Delete(PCANBasic.BusFile); }
+            Assert.Equal("Not connected", Panel("SbPanelInfo"));
+            Assert.False(Get<Timer>(Form, "Timer1").Enabled);
         }
 
         [Fact]

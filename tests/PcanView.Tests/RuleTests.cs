@@ -34,6 +34,7 @@ namespace PcanView.Tests
                 stays = new[]
                 {
                     Rejects(d, "IdEdit", ""),
+                    Rejects(d, "IdEdit", "XY"),
                     Rejects(d, "PeriodEdit", ""),
                     Rejects(d, "PeriodEdit", "12x"),
                     Rejects(d, "DataEdit2", ""),
@@ -43,7 +44,7 @@ namespace PcanView.Tests
             });
             XmtKey(Keys.Insert);
 
-            Assert.Equal(new[] { true, true, true, true, true }, stays);
+            Assert.Equal(new[] { true, true, true, true, true, true }, stays);
             Assert.Equal(new[] { "000h", "8", "00 00 00 00 00 00 00 00", "Wait" }, Row(XmtList, 0).Take(4));
         }
 
@@ -55,8 +56,12 @@ namespace PcanView.Tests
             NewMsg("2ABCDEF0", "0");     // above 29 bits: cut to 1FFFFFFF
             Answer<TEditMsgDlg>(d =>
             {
+                CheckBox extended = Get<CheckBox>(d, "ExtendedBox");
+                Get<TextBox>(d, "IdEdit").Text = "";
+                Call(extended, "OnClick", EventArgs.Empty);
+                Call(extended, "OnClick", EventArgs.Empty);  // to standard with no ID to cut
                 Get<TextBox>(d, "IdEdit").Text = "ABC";
-                Call(Get<CheckBox>(d, "ExtendedBox"), "OnClick", EventArgs.Empty);  // back to standard
+                Call(extended, "OnClick", EventArgs.Empty);  // back to standard
                 Get<TextBox>(d, "PeriodEdit").Text = "0";
                 Press(d, "OkButton");
             });
