@@ -143,7 +143,7 @@ namespace PcanView
 
 			// define the two test messages:
 			m_msg1.ID = 0;				// Lowest Standard Identifier
-			m_msg2.ID = 0x7FF;			// Highest Standard Identifier
+			m_msg2.ID = CanApi2.MAX_STANDARD_ID;			// Highest Standard Identifier
 
 			// platform and version
 			OperatingSystem os = System.Environment.OSVersion;
@@ -167,10 +167,10 @@ namespace PcanView
 			this.Text = m_MyDekl.m_strClient;
 
 			// assign all panels
-			sbPanels[0] = SbPanelInfo;
-			sbPanels[1] = SbPanelOverruns;
-			sbPanels[2] = SbPanelQXmtFull;
-			sbPanels[3] = SbPanelBusStatus;
+			sbPanels[Constants.INFO] = SbPanelInfo;
+			sbPanels[Constants.OVERRUNS] = SbPanelOverruns;
+			sbPanels[Constants.QXMTFULL] = SbPanelQXmtFull;
+			sbPanels[Constants.BUSSTATUS] = SbPanelBusStatus;
 
 			// we add one eventhandler to all panels
 			for(int i=0; i<4; i++) sbPanels[i].Paint += new System.Windows.Forms.PaintEventHandler(this.OnPanelPaint);
@@ -824,7 +824,7 @@ namespace PcanView
 						TPCANStatus res;
 						// ISA channels (33 to 40) are not plug-and-play and need the type, I/O
 						// port and interrupt; other channels need only the bit rate.
-						if (m_MyBus >= 33 && m_MyBus <= 40)	// 33 PCAN_ISABUS1, ..., 40 PCAN_ISABUS8
+						if (m_MyBus >= PCANBasic.PCAN_ISABUS1 && m_MyBus <= PCANBasic.PCAN_ISABUS8)
 						{
 							res = PCANBasic.Initialize(m_MyBus, m_wBaud, TPCANType.PCAN_TYPE_ISA_SJA, m_IOPort, m_Interrupt);
 						}
@@ -909,10 +909,10 @@ namespace PcanView
 		{
 			if (m_MyBus != 0) 
 			{
-				sbPanels[0].Text = String.Format("Connected to '{0}' ({1})", m_sBusName, m_strBaudName);
+				sbPanels[Constants.INFO].Text = String.Format("Connected to '{0}' ({1})", m_sBusName, m_strBaudName);
 			} else 
 			{
-				sbPanels[0].Text = "Not connected";
+				sbPanels[Constants.INFO].Text = "Not connected";
 			}
 			UpdateHwType();
 
@@ -960,13 +960,13 @@ namespace PcanView
 			// A channel outside the three ranges keeps the previous type.
 			if (m_MyBus!=0)
 			{
-				if ((m_MyBus>=33)&&(m_MyBus<=40))	// 33 PCAN_ISABUS1, ..., 40 PCAN_ISABUS8
+				if ((m_MyBus>=PCANBasic.PCAN_ISABUS1)&&(m_MyBus<=PCANBasic.PCAN_ISABUS8))
 				{
 					m_HwType = THwType.htPluginCard;
-				} else if ((m_MyBus>=65)&&(m_MyBus<=72))	// 65 PCAN_PCIBUS1, .., 72 PCAN_PCIBUS8
+				} else if ((m_MyBus>=PCANBasic.PCAN_PCIBUS1)&&(m_MyBus<=PCANBasic.PCAN_PCIBUS8))
 				{
 					m_HwType = THwType.htPluginCard;
-				} else if ((m_MyBus>=81)&&(m_MyBus<=88))	// 81 PCAN_USBBUS1, .., 88 PCAN_USBBUS8
+				} else if ((m_MyBus>=PCANBasic.PCAN_USBBUS1)&&(m_MyBus<=PCANBasic.PCAN_USBBUS8))
 				{
 					m_HwType = THwType.htUSB;
 				}
@@ -1120,7 +1120,7 @@ namespace PcanView
 				// shutdown the circuit
 				TPCANStatus res = PCANBasic.Uninitialize(m_MyBus);
 				// initialize the circuit with the actual baudrate
-				if (m_MyBus>=33 && m_MyBus<=40) // 33 PCAN_ISABUS1, ..., 40 PCAN_ISABUS8
+				if (m_MyBus>=PCANBasic.PCAN_ISABUS1 && m_MyBus<=PCANBasic.PCAN_ISABUS8)
 				{
 					res = PCANBasic.Initialize(m_MyBus, m_wBaud, TPCANType.PCAN_TYPE_ISA_SJA, this.m_IOPort, m_Interrupt);
 				} 
@@ -1170,33 +1170,33 @@ namespace PcanView
 					// QXMTFULL and OVERRUN are in other counters
 					if ((m_nControllerErrors & TPCANStatus.PCAN_ERROR_BUSOFF)!=0)
 					{
-						sbPanels[3].Text = "BUSOFF";
+						sbPanels[Constants.BUSSTATUS].Text = "BUSOFF";
 						fDisp = true;
 					} 
 					else if ((m_nControllerErrors & TPCANStatus.PCAN_ERROR_BUSHEAVY)!=0)
 					{
-						sbPanels[3].Text = "BUSHEAVY";
+						sbPanels[Constants.BUSSTATUS].Text = "BUSHEAVY";
 						fDisp = true;
 					}
 					else if ((m_nControllerErrors & TPCANStatus.PCAN_ERROR_BUSLIGHT)!=0)
 					{
-						sbPanels[3].Text = "BUSLIGHT";
+						sbPanels[Constants.BUSSTATUS].Text = "BUSLIGHT";
 						fDisp = true;
 					}
 					else if ((m_nControllerErrors & TPCANStatus.PCAN_ERROR_QOVERRUN)!=0)
 					{
-						sbPanels[3].Text = "QOVERRUN";
+						sbPanels[Constants.BUSSTATUS].Text = "QOVERRUN";
 						fDisp = true;
 					}
 				} else 
 				{
-					sbPanels[3].Text = "";
+					sbPanels[Constants.BUSSTATUS].Text = "";
 				}
 			}
 			if ((!fDisp) && (m_nControllerErrors==TPCANStatus.PCAN_ERROR_OK))
 			{
 				// clear last error display
-				sbPanels[3].Text = "";
+				sbPanels[Constants.BUSSTATUS].Text = "";
 			}
 			// The accumulated bits are cleared after each display, so a lasting bus state must be
 			// reported again by the next GetStatus.
@@ -1210,11 +1210,11 @@ namespace PcanView
 				{
 					if (m_nOldOverruns<1000000) 
 					{
-						sbPanels[1].Text = "Overruns: OFLOW";
+						sbPanels[Constants.OVERRUNS].Text = "Overruns: OFLOW";
 					}
 				} else
 				{
-					sbPanels[1].Text = String.Format("Overruns: {0}", m_nOverruns);
+					sbPanels[Constants.OVERRUNS].Text = String.Format("Overruns: {0}", m_nOverruns);
 				}
 				m_nOldOverruns = m_nOverruns;
 			}
@@ -1225,17 +1225,17 @@ namespace PcanView
 				{
 					if (m_nOldQXmtFulls<1000000) 
 					{
-						sbPanels[2].Text = "QXmtFull: OFLOW";
+						sbPanels[Constants.QXMTFULL].Text = "QXmtFull: OFLOW";
 					}
 				} else
 				{
-					sbPanels[2].Text = String.Format("QXmtFull: {0}", m_nQXmtFulls);
+					sbPanels[Constants.QXMTFULL].Text = String.Format("QXmtFull: {0}", m_nQXmtFulls);
 				}
 				m_nOldQXmtFulls = m_nQXmtFulls;
 			}
-			sbPanels[1].Invalidate();
-			sbPanels[2].Invalidate();
-			sbPanels[3].Invalidate();
+			sbPanels[Constants.OVERRUNS].Invalidate();
+			sbPanels[Constants.QXMTFULL].Invalidate();
+			sbPanels[Constants.BUSSTATUS].Invalidate();
 		}
 
 		#endregion
@@ -1292,11 +1292,11 @@ namespace PcanView
 
 				// Image indexes follow the Add order above: 0 Exit, 1 Reset, 2 Connect, 3 Help, 4
 				// About, 5 New. Button 4 is the separator and is skipped.
-				StandardBar.Buttons[0].ImageIndex = 0;			// Exit-Button
-				StandardBar.Buttons[1].ImageIndex = 2;			// Connect-Button
-				StandardBar.Buttons[2].ImageIndex = 1;			// Reset-Button
-				StandardBar.Buttons[3].ImageIndex = 5;			// New-Message-Button
-				StandardBar.Buttons[5].ImageIndex = 4;			// Info-Button
+				StandardBar.Buttons[0].ImageIndex = Constants.IMG_CommandExit;			// Exit-Button
+				StandardBar.Buttons[1].ImageIndex = Constants.IMG_CommandConnect;			// Connect-Button
+				StandardBar.Buttons[2].ImageIndex = Constants.IMG_CommandReset;			// Reset-Button
+				StandardBar.Buttons[3].ImageIndex = Constants.IMG_CommandNew;			// New-Message-Button
+				StandardBar.Buttons[5].ImageIndex = Constants.IMG_CommandAbout;			// Info-Button
 
 				// Added in THwType order so that (int)m_HwType picks the matching logo.
 				picData = a.GetManifestResourceStream("PcanView.ConnectNot.bmp");

@@ -332,12 +332,12 @@ namespace PcanView
             this.RemoveHashedHexMsg((TRcvMsg)Msg);
         }
 
-        private ArrayList[] m_HashedHexMsgs = new ArrayList[2047];
+        private ArrayList[] m_HashedHexMsgs = new ArrayList[Constants.HASH_TABLE_SIZE];
 
         public TRcvMsgList(byte hClient, MyListView vw)
             : base(hClient, vw)
         {
-            for (int i = 0; i < 2047; i++)
+            for (int i = 0; i < Constants.HASH_TABLE_SIZE; i++)
                 m_HashedHexMsgs[i] = null;
         }
 
@@ -348,7 +348,7 @@ namespace PcanView
         {
             // The buckets are emptied and reset to null, while m_Row2Msg and the view are left as
             // they are.
-            for (int i = 0; i < 2047; i++)
+            for (int i = 0; i < Constants.HASH_TABLE_SIZE; i++)
                 if (m_HashedHexMsgs[i] != null)
                 {
                     m_HashedHexMsgs[i].Clear();
@@ -369,7 +369,7 @@ namespace PcanView
             // example, id 5000 lands in bucket 906 (5000 - 2 * 2047). A hit needs both the exact
             // id and the same message type, so standard, extended and remote frames with one
             // numeric id are kept as separate entries.
-            uint ID = MOD(id, Convert.ToUInt32(2047));
+            uint ID = MOD(id, Constants.HASH_TABLE_SIZE);
 
             if (m_HashedHexMsgs[ID] == null) return null;
 
@@ -393,7 +393,7 @@ namespace PcanView
         /// Message to add to the list of received messages</param>
         public void AddHashedHexMsg(TRcvMsg msg)
         {
-            uint i = MOD(msg.m_CanMsg.dwID, Convert.ToUInt32(2047));
+            uint i = MOD(msg.m_CanMsg.dwID, Constants.HASH_TABLE_SIZE);
 
             // Buckets are created on first use and stay null until then. Each bucket holds TRcvMsg
             // entries directly.
@@ -411,7 +411,7 @@ namespace PcanView
         /// </param>
         public void RemoveHashedHexMsg(TRcvMsg msg)
         {
-            uint i = MOD(msg.m_CanMsg.dwID, Convert.ToUInt32(2047));
+            uint i = MOD(msg.m_CanMsg.dwID, Constants.HASH_TABLE_SIZE);
             // The message must have been added before, because a bucket that was never created is
             // null here.
             m_HashedHexMsgs[i].Remove(msg);
@@ -504,7 +504,7 @@ namespace PcanView
         {
             // The hash buckets are emptied before the base clear, which empties the view and puts
             // back the "<Empty>" placeholder.
-            for (int i = 0; i < 2047; i++)
+            for (int i = 0; i < Constants.HASH_TABLE_SIZE; i++)
             {
                 ArrayList Hashlist = m_HashedHexMsgs[i];
                 if (Hashlist != null)
@@ -704,7 +704,7 @@ namespace PcanView
         /// Each bucket holds TIdMsgList groups rather than messages, so several transmit entries
         /// with the same id can coexist, differing in length, type or data.
         /// </summary>
-        private ArrayList[] m_HashedMsgs = new ArrayList[2047];
+        private ArrayList[] m_HashedMsgs = new ArrayList[Constants.HASH_TABLE_SIZE];
         private bool m_fIgnoreRTRLength;
 
         public TXmtMsgList(byte hClient, MyListView vw)
@@ -712,7 +712,7 @@ namespace PcanView
         {
             m_fIgnoreRTRLength = false;
 
-            for (int i = 0; i < 2047; i++)
+            for (int i = 0; i < Constants.HASH_TABLE_SIZE; i++)
                 m_HashedMsgs[i] = null;
 
             m_View.ItemCheckAdvanced += new MyItemEventHandler(this.OnItemCheck);
@@ -737,7 +737,7 @@ namespace PcanView
         /// The instance of the first message with this ID, null if not exist.</returns>
         public TIdMsgList GetHashedMsgs(uint id)
         {
-            uint i = MOD(id, Convert.ToUInt32(2047));
+            uint i = MOD(id, Constants.HASH_TABLE_SIZE);
 
             if (m_HashedMsgs[i] != null)
             {
@@ -760,7 +760,7 @@ namespace PcanView
         public void AddHashedMsg(TXmtMsg msg)
         {
             uint msgId = msg.m_CanMsg.dwID;
-            uint i = MOD(msgId, Convert.ToUInt32(2047));
+            uint i = MOD(msgId, Constants.HASH_TABLE_SIZE);
             ArrayList HashList = m_HashedMsgs[i];
             if (HashList == null)
             {
@@ -792,7 +792,7 @@ namespace PcanView
         /// </param>
         public void RemoveHashedMsg(TXmtMsg msg)
         {
-            uint i = MOD(msg.m_CanMsg.dwID, Convert.ToUInt32(2047));
+            uint i = MOD(msg.m_CanMsg.dwID, Constants.HASH_TABLE_SIZE);
 
             ArrayList HashList = m_HashedMsgs[i];
             // A missing bucket means there is nothing to remove. The id group is kept even when it
@@ -1061,7 +1061,7 @@ namespace PcanView
                         // The next send is delayed by 500 ms from now. The tick count is cast to
                         // uint, so the sum wraps around modulo 2^32.
                         UInt32 now = (uint)Environment.TickCount;
-                        XmtMsg.m_dwNextSendTime = now + 500;
+                        XmtMsg.m_dwNextSendTime = now + Constants.SENDE_VORLAUF;
                         // Removal must happen while m_CanMsg still holds the old id, because
                         // RemoveHashedMsg finds the bucket through it. UpdateXmtMsg then writes
                         // the new id, and AddHashedMsg files the entry under that id.
@@ -1095,7 +1095,7 @@ namespace PcanView
         {
             // Each id group is cleared as well, so the entries drop out of every structure before
             // base.Clear empties the list and the view.
-            for (uint i = 0; i < 2047; i++)
+            for (uint i = 0; i < Constants.HASH_TABLE_SIZE; i++)
             {
                 if (m_HashedMsgs[i] != null)
                 {
@@ -1117,7 +1117,7 @@ namespace PcanView
         {
             // Counters are reset through the hash groups, which hold every entry. UpdateListView
             // then redraws each existing row from column 1.
-            for (uint i = 0; i < 2047; i++)
+            for (uint i = 0; i < Constants.HASH_TABLE_SIZE; i++)
             {
                 if (m_HashedMsgs[i] != null)
                 {
@@ -1161,7 +1161,7 @@ namespace PcanView
 
             // Only entries with exactly dwID are considered. An empty bucket or no matching group
             // returns PCAN_ERROR_OK with nothing sent.
-            x = MOD(dwID, Convert.ToUInt32(2047));
+            x = MOD(dwID, Constants.HASH_TABLE_SIZE);
 
             if (m_HashedMsgs[x] == null) return res;
 

@@ -593,15 +593,15 @@ namespace PcanView
 					    // bit is added back below only when RTRBox is checked.
 					    m_Msg.bMsgType = TPCANMessageType.PCAN_MESSAGE_EXTENDED;
 					    // Clamps to the 29-bit maximum, e.g. 0x2ABCDEF0 becomes 0x1FFFFFFF.
-					    if (m_Msg.dwID > 0x1FFFFFFF)
-						    m_Msg.dwID = 0x1FFFFFFF;
+					    if (m_Msg.dwID > CanApi2.MAX_EXTENDED_ID)
+						    m_Msg.dwID = CanApi2.MAX_EXTENDED_ID;
 				    } 
 				    else 
 				    {
 				        m_Msg.bMsgType = TPCANMessageType.PCAN_MESSAGE_STANDARD;
 					    // Clamps to the 11-bit maximum, e.g. 0x800 becomes 0x7FF.
-					    if (m_Msg.dwID > 0x7FF) 
-						    m_Msg.dwID = 0x7FF;
+					    if (m_Msg.dwID > CanApi2.MAX_STANDARD_ID) 
+						    m_Msg.dwID = CanApi2.MAX_STANDARD_ID;
 				    }
 
 				    //
@@ -821,9 +821,9 @@ namespace PcanView
 		            return;
 		        }
 		        // E.g. "1ABC" is cut to "7FF" when switching to standard.
-		        if (dwID > 0x7FF)
+		        if (dwID > CanApi2.MAX_STANDARD_ID)
 		        {
-			        dwID = 0x7FF;
+			        dwID = CanApi2.MAX_STANDARD_ID;
                     IdEdit.Text = String.Format("{0}", dwID.ToString("X3"));
 		        }
 	        }
@@ -853,7 +853,7 @@ namespace PcanView
 
                     // An ID above 0x7FF switches to an extended frame; the box is never unchecked
                     // here.
-                    if (l > 0x7FF && !ExtendedBox.Checked)
+                    if (l > CanApi2.MAX_STANDARD_ID && !ExtendedBox.Checked)
                     {
                         ExtendedBox.Checked = true;
                     }
