@@ -141,8 +141,7 @@ namespace AdvancedControls
 
 				// Handlers see the state after the toggle, not before it.
 				if (BtnClickHandler != null) {
-					ClickEventArgs e1 = new ClickEventArgs(m_ButtonState);
-					OnButtonClick(e1);
+					OnButtonClick(new ClickEventArgs(m_ButtonState));
 				}
 			}
 			

@@ -1017,7 +1017,7 @@ namespace PcanView
 					if ((res & TPCANStatus.PCAN_ERROR_QRCVEMPTY)!=0)	break;
 
 					// buffer the CAN-messages (unbuffered Write for the Busoff message)
-					if ((((byte)msgCurrent.MSGTYPE) & (byte)TPCANMessageType.PCAN_MESSAGE_STATUS)!=0)
+					if ((msgCurrent.MSGTYPE & TPCANMessageType.PCAN_MESSAGE_STATUS)!=0)
 					{
 						// MSGTYPE_STATUS is only set by internal hardware errors (busoff, overrun)
 						TPCANStatus nControllerErrors = (TPCANStatus)((msgCurrent.DATA[2] << 8) | msgCurrent.DATA[3]);
@@ -1028,9 +1028,9 @@ namespace PcanView
 					msgInfo.dwID    = msgCurrent.ID;
 					msgInfo.bMsgType= msgCurrent.MSGTYPE;
 					msgInfo.bLen    = msgCurrent.LEN;
-					if ((((byte)msgInfo.bMsgType)&((byte)TPCANMessageType.PCAN_MESSAGE_STATUS))==0)
+					if ((msgInfo.bMsgType & TPCANMessageType.PCAN_MESSAGE_STATUS)==0)
 					{
-						if ((((byte)msgInfo.bMsgType)&((byte)TPCANMessageType.PCAN_MESSAGE_RTR))!=0)
+						if ((msgInfo.bMsgType & TPCANMessageType.PCAN_MESSAGE_RTR)!=0)
 						{
 							msgInfo.Data64 = 0;
 							RegisterErrors(m_XmtMsgList.AnswerRTR(msgInfo.dwID, msgInfo.bLen, (msgInfo.bMsgType & TPCANMessageType.PCAN_MESSAGE_EXTENDED) != 0));
@@ -1040,7 +1040,7 @@ namespace PcanView
 							msgInfo.Data64 = BitConverter.ToUInt64(msgCurrent.DATA, 0);
 							// Bytes beyond the length are cleared with a mask indexed by LEN, so
 							// LEN must be 0 to 8 or the lookup fails.
-							msgInfo.Data64 &= m_MyDekl.DataMasks[(int)msgInfo.bLen];
+							msgInfo.Data64 &= m_MyDekl.DataMasks[msgInfo.bLen];
 						}
 						m_RcvMsgList.UpdateMsg(ref msgInfo, m_MyBus, tsCurrent);
 					}
@@ -1078,7 +1078,7 @@ namespace PcanView
 					for (i=0; i<m_XmtMsgList.m_Row2Msg.Count; i++) 
 					{
 						msg = (TXmtMsg)m_XmtMsgList.m_Row2Msg[i];
-						if ((msg != null) && ((msg.m_dwSendPeriod>0) && (msg.m_dwNextSendTime<(uint)dwWaitTime)&&(!msg.m_fSendPaused))) 
+						if ((msg != null) && ((msg.m_dwSendPeriod>0) && (msg.m_dwNextSendTime<dwWaitTime)&&(!msg.m_fSendPaused))) 
 						{
 							dwWaitTime = msg.m_dwNextSendTime;
 							nearestMsg = msg;
@@ -1089,7 +1089,7 @@ namespace PcanView
 						nearestMsg.Send(TSendReason.srTime);
 						fMsgSent = true;		// recompute wait time in the next cycle
 						// must be corrected when lifetime>m_dwSendPeriod (100000)
-						if ((nearestMsg.m_dwNextSendTime + 1000)<(uint)dwNow)
+						if ((nearestMsg.m_dwNextSendTime + 1000)<dwNow)
 							nearestMsg.m_dwNextSendTime = (dwNow+nearestMsg.m_dwSendPeriod);
 						m_XmtMsgList.UpdateXmtMsg(ref nearestMsg.m_CanMsg, nearestMsg);
 					}
@@ -1146,7 +1146,7 @@ namespace PcanView
 		public void RegisterErrors(TPCANStatus res)
 		{
 			res = res & ~TPCANStatus.PCAN_ERROR_QRCVEMPTY;
-			if((uint)res == 0) return;
+			if(res == 0) return;
 			
 			if ((res & (TPCANStatus.PCAN_ERROR_OVERRUN|TPCANStatus.PCAN_ERROR_QOVERRUN)) != 0)
 				m_nOverruns++;
@@ -1406,8 +1406,7 @@ namespace PcanView
 			if (msg!=null) 
 			{
 				XmtMsgPaused.Checked = !XmtMsgPaused.Checked;
-				bool fToggle = XmtMsgPaused.Checked;
-				((TXmtMsg)msg).m_fSendPaused = fToggle;
+				((TXmtMsg)msg).m_fSendPaused = XmtMsgPaused.Checked;
 			}
 		}
 
@@ -1520,7 +1519,7 @@ namespace PcanView
 			textRec = new RectangleF(2, cy, x-3, y-4);
 
 
-			if ((Panel)sender == SbPanelInfo)
+			if (sender == SbPanelInfo)
 			{
 				if (m_MyBus != 0)
 				{
@@ -1565,7 +1564,7 @@ namespace PcanView
 				rect = new Rectangle(0,0,x-1,y-2);			// make room for 2 Pixel of border
 				g.FillRectangle(SbRed,rect);
 
-				if ((Panel)sender == SbPanelBusStatus)
+				if (sender == SbPanelBusStatus)
 				{
 					b.Color = Color.Red;
 				}
@@ -1574,7 +1573,7 @@ namespace PcanView
 					b.Color = Color.Black;
 				}
 				// Only the bus status text is centered horizontally.
-				if ((Panel)sender == SbPanelBusStatus)	textRec.X = (x-cx) / 2;
+				if (sender == SbPanelBusStatus)	textRec.X = (x-cx) / 2;
 				if (((Panel)sender).Text != "")	g.DrawString(((Panel)sender).Text, this.Font, b, textRec);
 				// black border around the panel
 				p.Color = Color.Black;
@@ -1598,11 +1597,11 @@ namespace PcanView
 		{
 			if (e.ButtonState == AdvancedControls.TButtonState.bsMaximized)
 			{	// maximized
-				if ((MyPictureBox)sender == RcvPicBox1)
+				if (sender == RcvPicBox1)
 				{
 					m_SplitState = TSplitState.ssRcvMaximized;
 				}
-				else if ((MyPictureBox)sender == XmtPicBox1)
+				else if (sender == XmtPicBox1)
 				{
 					m_SplitState = TSplitState.ssXmtMaximized;
 				}

@@ -234,7 +234,7 @@ namespace PcanView
                 TMsg SMsg = (TMsg)m_Row2Msg[i];
                 if (SMsg.m_CanMsg.dwID == OldMsgId)
                 {
-                    ((TMsg)m_Row2Msg[i]).m_CanMsg.dwID = NewMsgId;
+                    SMsg.m_CanMsg.dwID = NewMsgId;
                     m_fRowsChanged = true;
                     UpdateLines();
                     return;
@@ -378,7 +378,7 @@ namespace PcanView
             {
                 TRcvMsg Msg = (TRcvMsg)HashList[i];
                 if ((Msg.m_CanMsg.dwID == id) && (Msg.m_CanMsg.bMsgType == type))
-                    return ((TRcvMsg)HashList[i]);
+                    return Msg;
             };
 
             return null;
@@ -1248,8 +1248,7 @@ namespace PcanView
             {
                 if (i == 0)
                 {
-                    TPCANMessageType mask = TPCANMessageType.PCAN_MESSAGE_EXTENDED;
-                    if ((Msg.m_CanMsg.bMsgType & mask) != 0)
+                    if ((Msg.m_CanMsg.bMsgType & TPCANMessageType.PCAN_MESSAGE_EXTENDED) != 0)
                         m_View.Items[ALineNo].Text =
                             String.Format("{0}h", Msg.m_CanMsg.dwID.ToString("X8"));
                     else

@@ -307,14 +307,8 @@ namespace PcanView
   		try {
     		byte wIndex;
     		int i;
-				uint pdwValue;
+				uint dwValue;
 				TPCANStatus stsResult;
-
-				UInt32 dwValue;
-				TPCANStatus stsResult1;
-
-				UInt32 dwValue2;
-				TPCANStatus stsResult2;
     		
     		ArrayList aHwBus = new ArrayList();
     		ArrayList aBaud = new ArrayList();
@@ -327,12 +321,12 @@ namespace PcanView
 
     		// Each channel's condition is queried; channels that fail the query or report neither
     		// free nor locked are left out of the list.
-    		for (wIndex=(byte)PCANBasic.PCAN_ISABUS1; wIndex<=(byte)PCANBasic.PCAN_ISABUS8; wIndex++) {
+    		for (wIndex=PCANBasic.PCAN_ISABUS1; wIndex<=PCANBasic.PCAN_ISABUS8; wIndex++) {
 
-					stsResult = PCANBasic.GetValue(wIndex,TPCANParameter.PCAN_CHANNEL_CONDITION,out pdwValue,4);
+					stsResult = PCANBasic.GetValue(wIndex,TPCANParameter.PCAN_CHANNEL_CONDITION,out dwValue,4);
 					if (stsResult == TPCANStatus.PCAN_ERROR_OK) {
   					i=-1;
-  					switch (pdwValue) {
+  					switch (dwValue) {
     					case PCANBasic.PCAN_CHANNEL_AVAILABLE:
      						// The offset of 32 turns the channel handle into the shown bus number,
      						// so the names rely on the handle range starting there.
@@ -351,9 +345,9 @@ namespace PcanView
 				}
 			}
 
-    		for (wIndex=(byte)PCANBasic.PCAN_PCIBUS1; wIndex<=(byte)PCANBasic.PCAN_PCIBUS8; wIndex++) {
-					stsResult1 =PCANBasic.GetValue(wIndex,TPCANParameter.PCAN_CHANNEL_CONDITION,out dwValue,4);
-					if (stsResult1 == TPCANStatus.PCAN_ERROR_OK) {
+    		for (wIndex=PCANBasic.PCAN_PCIBUS1; wIndex<=PCANBasic.PCAN_PCIBUS8; wIndex++) {
+					stsResult = PCANBasic.GetValue(wIndex,TPCANParameter.PCAN_CHANNEL_CONDITION,out dwValue,4);
+					if (stsResult == TPCANStatus.PCAN_ERROR_OK) {
 						i=-1;
 						switch (dwValue) {
 							case PCANBasic.PCAN_CHANNEL_AVAILABLE:
@@ -370,13 +364,13 @@ namespace PcanView
 					}
 				}
 
-				for (wIndex=(byte)PCANBasic.PCAN_USBBUS1; wIndex<=(byte)PCANBasic.PCAN_USBBUS8; wIndex++) {
+				for (wIndex=PCANBasic.PCAN_USBBUS1; wIndex<=PCANBasic.PCAN_USBBUS8; wIndex++) {
 
-					stsResult2 = PCANBasic.GetValue(wIndex,TPCANParameter.PCAN_CHANNEL_CONDITION,out dwValue2,4);
-  				if (stsResult2 == TPCANStatus.PCAN_ERROR_OK) {
+					stsResult = PCANBasic.GetValue(wIndex,TPCANParameter.PCAN_CHANNEL_CONDITION,out dwValue,4);
+  				if (stsResult == TPCANStatus.PCAN_ERROR_OK) {
 
   					i=-1;
-  					switch (dwValue2) {
+  					switch (dwValue) {
       					case PCANBasic.PCAN_CHANNEL_AVAILABLE:
        						i = aHwBus.Add(new HwBus("USBBUS"+(wIndex-80).ToString(),"USBBUS"+(wIndex-80).ToString()+": Hw free",wIndex));
        						break;
@@ -484,8 +478,7 @@ namespace PcanView
   		// rate's register value.
   		BaudEdit.Enabled = (BaudComboBox.Text=="User");
 		  m_wBaud = ((HwBaud)BaudComboBox.Items[BaudComboBox.SelectedIndex]).HwBaudValue;
-		  string sTmp = String.Format("{0}",((ushort)m_wBaud).ToString("X4"));
-   	  BaudEdit.Text = sTmp;
+   	  BaudEdit.Text = ((ushort)m_wBaud).ToString("X4");
 		  if (BaudEdit.Enabled)
   			BaudEdit.Focus();
 		}

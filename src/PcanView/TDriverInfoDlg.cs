@@ -185,8 +185,7 @@ namespace PcanView
 		/// <returns>The first line of the version text</returns>
 		private string GetDriverInfoString(byte bChannel, ref StringBuilder retValue)
 		{
-			string strText,buffer;
-			string[] strarrTemp;
+			string strText;
 
 			try
 			{
@@ -198,11 +197,9 @@ namespace PcanView
 				if (PCANBasic.GetValue(bChannel, TPCANParameter.PCAN_CHANNEL_VERSION,
                                                                      retValue, 255) == TPCANStatus.PCAN_ERROR_OK)
 				{
-					buffer = retValue.ToString();
 					// The full text can span several lines; only the first line is returned, the
 					// full text stays in retValue.
-					strarrTemp = buffer.Split('\n');
-					strText = strarrTemp[0];
+					strText = retValue.ToString().Split('\n')[0];
 				}
 				else
 					strText = "Not available";
@@ -294,8 +291,7 @@ namespace PcanView
 
 					if(bOk && strDescription.Length > 0)
 					{
-						string[] strarrTemp = strDescription.Split('\n');
-						LvItem.SubItems.Add(strarrTemp[0]);
+						LvItem.SubItems.Add(strDescription.Split('\n')[0]);
 						// Tag holds the channel that produced the version text, so selecting the
 						// row queries that same channel again.
 						LvItem.Tag = byIndex;
@@ -349,8 +345,7 @@ namespace PcanView
 				// kept as the fallback.
 				if (lvDriverInfo.SelectedIndices.Count > 0)
 				{
-					int n = lvDriverInfo.SelectedIndices[0];
-					ListItem = lvDriverInfo.Items[n];
+					ListItem = lvDriverInfo.Items[lvDriverInfo.SelectedIndices[0]];
 				}
 				else
                     ListItem = null;

@@ -68,8 +68,7 @@ namespace PcanView
                 ll >>= 8;
                 // "X2" always yields two uppercase digits, the length DataEditChange treats as a
                 // complete byte.
-                String ab = (String.Format("{0}", b.ToString("X2")));
-                m_DataEdit[i].Text = ab;
+                m_DataEdit[i].Text = b.ToString("X2");
 		    }
 	    }
 
@@ -125,7 +124,7 @@ namespace PcanView
                     {
                         // This fails both for non-hex text and for values above 0xFFFFFFFF; either
                         // way the result is false.
-                        UInt32 x = Convert.ToUInt32(((TextBox)sender).Text, 16);
+                        Convert.ToUInt32(w.Text, 16);
                         return true;
                     }
                     catch
@@ -517,11 +516,11 @@ namespace PcanView
                 {
                     // X8 pads extended IDs to eight digits and X3 pads standard ones to three;
                     // e.g. 0x123 shows as "00000123" or "123".
-                    IdEdit.Text = String.Format("{0}", m_Msg.dwID.ToString("X8"));
+                    IdEdit.Text = m_Msg.dwID.ToString("X8");
                 } 
                 else 
                 {
-                    IdEdit.Text = String.Format("{0}", m_Msg.dwID.ToString("X3"));
+                    IdEdit.Text = m_Msg.dwID.ToString("X3");
                 }
 
 			    // Maximum is 8, so a bLen above 8 makes this assignment throw; Msg must hold a
@@ -824,7 +823,7 @@ namespace PcanView
 		        if (dwID > CanApi2.MAX_STANDARD_ID)
 		        {
 			        dwID = CanApi2.MAX_STANDARD_ID;
-                    IdEdit.Text = String.Format("{0}", dwID.ToString("X3"));
+                    IdEdit.Text = dwID.ToString("X3");
 		        }
 	        }
         }

@@ -28,7 +28,6 @@ namespace PcanView
 			byte bLen;
 			int i,j;
 			ulong dwData64,dwVal;
-			UInt64 ft_U64;
 
 			dwData64 = m_CanMsg.Data64;
 			bLen = m_CanMsg.bLen;
@@ -37,12 +36,10 @@ namespace PcanView
 			// repeat.
 			for (i=0; i<bLen; i++) {
 				j = i*8;
-				ft_U64 = 0xFF;
-				dwVal = ft_U64 << j;
+				dwVal = 0xFFUL << j;
 				dwVal = dwData64 & dwVal;
 				dwVal = dwVal >> j;
-				string sTmp = String.Format("{0}",((byte)dwVal).ToString("X2"));
-	      		sBuffer += sTmp + ' ';
+	      		sBuffer += ((byte)dwVal).ToString("X2") + ' ';
   			}
   			sBuffer = sBuffer.Trim();
 		}
@@ -118,12 +115,11 @@ namespace PcanView
    			TPCANMsg PCANMsg;
    			PCANMsg.ID = m_CanMsg.dwID;
    			PCANMsg.LEN = m_CanMsg.bLen;
-   			PCANMsg.MSGTYPE = (TPCANMessageType)m_CanMsg.bMsgType;
+   			PCANMsg.MSGTYPE = m_CanMsg.bMsgType;
 
    			// Daten in PCANMsg kopieren
-   			PCANMsg.DATA = new byte[8];
-   			// Replaces the eight-byte array just made; GetBytes gives the bytes in machine order,
-   			// which on little-endian hardware matches DataToHex.
+   			// GetBytes gives the bytes in machine order, which on little-endian hardware matches
+   			// DataToHex.
    			PCANMsg.DATA = BitConverter.GetBytes(m_CanMsg.Data64);
 
    			//  offizielle zeitgesteuerte Aktualisierung (TIMER-Ereignis) für Liste aktualisieren
@@ -151,10 +147,9 @@ namespace PcanView
    			TPCANMsg PCANMsg;
    			PCANMsg.ID = m_CanMsg.dwID;
    			PCANMsg.LEN = m_CanMsg.bLen;
-   			PCANMsg.MSGTYPE = (TPCANMessageType)m_CanMsg.bMsgType;
+   			PCANMsg.MSGTYPE = m_CanMsg.bMsgType;
 
    			// Daten in PCANMsg kopieren
-   			PCANMsg.DATA = new byte[8];
    			PCANMsg.DATA = BitConverter.GetBytes(m_CanMsg.Data64);
 
    			//  offizielle zeitgesteuerte Aktualisierung (TIMER-Ereignis) für Liste aktualisieren
