@@ -31,7 +31,7 @@ namespace PcanView
 		private System.Windows.Forms.ComboBox BaudComboBox;
 		private System.Windows.Forms.Button CancelButton;
 		private System.Windows.Forms.Button OKButton;
-		private System.Windows.Forms.PictureBox DriverSelPicPox;
+		private System.Windows.Forms.PictureBox DriverSelPicBox;
 		private System.Windows.Forms.TextBox ISAAddrBox;
 		private System.Windows.Forms.TextBox ISAIrqBox;
 		private System.Windows.Forms.Label label3;
@@ -148,7 +148,7 @@ namespace PcanView
 		private void InitializeComponent() {
   		this.DeviceComboBox = new System.Windows.Forms.ComboBox();
   		this.label1 = new System.Windows.Forms.Label();
-  		this.DriverSelPicPox = new System.Windows.Forms.PictureBox();
+  		this.DriverSelPicBox = new System.Windows.Forms.PictureBox();
   		this.label2 = new System.Windows.Forms.Label();
   		this.BaudEdit = new System.Windows.Forms.TextBox();
   		this.label4 = new System.Windows.Forms.Label();
@@ -177,11 +177,11 @@ namespace PcanView
   		this.label1.Size = new System.Drawing.Size(100, 16);
   		this.label1.Text = "&Device:";
   		// 
-  		// DriverSelPicPox
+  		// DriverSelPicBox
   		// 
-  		this.DriverSelPicPox.Location = new System.Drawing.Point(8, 8);
-  		this.DriverSelPicPox.Name = "DriverSelPicPox";
-  		this.DriverSelPicPox.Size = new System.Drawing.Size(88, 152);
+  		this.DriverSelPicBox.Location = new System.Drawing.Point(8, 8);
+  		this.DriverSelPicBox.Name = "DriverSelPicBox";
+  		this.DriverSelPicBox.Size = new System.Drawing.Size(88, 152);
   		// 
   		// label2
   		// 
@@ -281,7 +281,7 @@ namespace PcanView
   		this.Controls.Add(this.BaudEdit);
   		this.Controls.Add(this.Panel1);
   		this.Controls.Add(this.label2);
-  		this.Controls.Add(this.DriverSelPicPox);
+  		this.Controls.Add(this.DriverSelPicBox);
   		this.Controls.Add(this.label1);
   		this.Controls.Add(this.OKButton);
   		this.Controls.Add(this.CancelButton);
@@ -488,10 +488,10 @@ namespace PcanView
   		CancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
   		
 		  try {
-    		System.IO.Stream sTmp;
-    		System.Reflection.Assembly ex = System.Reflection.Assembly.GetExecutingAssembly();
-    		sTmp = ex.GetManifestResourceStream("PcanView.HwSelect.bmp");
-    		DriverSelPicPox.Image = new Bitmap(sTmp);
+    		System.IO.Stream picData;
+    		System.Reflection.Assembly a = System.Reflection.Assembly.GetExecutingAssembly();
+    		picData = a.GetManifestResourceStream("PcanView.HwSelect.bmp");
+    		DriverSelPicBox.Image = new Bitmap(picData);
   		}
   		catch {
   		}

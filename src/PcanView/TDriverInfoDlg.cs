@@ -22,7 +22,7 @@ namespace PcanView
 		/// </summary>
 		private System.Windows.Forms.ListView lvDriverInfo;
 		private System.Windows.Forms.ColumnHeader ColName;
-		private System.Windows.Forms.ColumnHeader ColVerion;
+		private System.Windows.Forms.ColumnHeader ColVersion;
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.Label lbDriverInfo;
 		private System.Windows.Forms.Button OkButton;
@@ -52,7 +52,7 @@ namespace PcanView
 		{
 			this.lvDriverInfo = new System.Windows.Forms.ListView();
 			this.ColName = new System.Windows.Forms.ColumnHeader();
-			this.ColVerion = new System.Windows.Forms.ColumnHeader();
+			this.ColVersion = new System.Windows.Forms.ColumnHeader();
 			this.label1 = new System.Windows.Forms.Label();
 			this.lbDriverInfo = new System.Windows.Forms.Label();
 			this.OkButton = new System.Windows.Forms.Button();
@@ -63,7 +63,7 @@ namespace PcanView
 			// 
 			this.lvDriverInfo.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
 																						   this.ColName,
-																						   this.ColVerion});
+																						   this.ColVersion});
 			this.lvDriverInfo.FullRowSelect = true;
 			this.lvDriverInfo.Location = new System.Drawing.Point(10, 32);
 			this.lvDriverInfo.Name = "lvDriverInfo";
@@ -77,10 +77,10 @@ namespace PcanView
 			this.ColName.Text = "Name";
 			this.ColName.Width = 120;
 			// 
-			// ColVerion
+			// ColVersion
 			// 
-			this.ColVerion.Text = "Version";
-			this.ColVerion.Width = 220;
+			this.ColVersion.Text = "Version";
+			this.ColVersion.Width = 220;
 			// 
 			// label1
 			// 
