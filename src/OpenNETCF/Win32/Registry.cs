@@ -16,7 +16,7 @@ namespace OpenNETCF.Win32
 		/// Indicates the computer, or actual hardware.  This key provides access to configuration 
 		/// information for local hardware.
 		/// </summary>
-		public static readonly RegistryKey LocalMachine = new RegistryKey(0x80000002, @"\HKEY_LOCAL_MACHINE", true, true);
+		public static readonly RegistryKey LocalMachine = new RegistryKey((uint)RootKeys.LocalMachine, @"\HKEY_LOCAL_MACHINE", true, true);
 
 		/// <summary>
 		/// Contains information about the current user preferences.
@@ -26,7 +26,7 @@ namespace OpenNETCF.Win32
 		/// the profile of the currently logged-on user, as well as application configuration 
 		/// data.
 		/// </remarks>
-		public static readonly RegistryKey CurrentUser = new RegistryKey(0x80000001, @"\HKEY_CURRENT_USER", true, true);
+		public static readonly RegistryKey CurrentUser = new RegistryKey((uint)RootKeys.CurrentUser, @"\HKEY_CURRENT_USER", true, true);
 
 		/// <summary>
 		/// Defines types (or classes) of documents and properties associated with those types.
@@ -37,7 +37,7 @@ namespace OpenNETCF.Win32
 		/// an additional subkey, HKEY_LOCAL_MACHINE\Software\Classes, stores class objects 
 		/// that can be referenced by OLE and in-process servers.
 		/// </remarks>
-		public static readonly RegistryKey ClassesRoot = new RegistryKey(0x80000000, @"\HKEY_CLASSES_ROOT", true, true);
+		public static readonly RegistryKey ClassesRoot = new RegistryKey((uint)RootKeys.ClassesRoot, @"\HKEY_CLASSES_ROOT", true, true);
 
 		/// <summary>
 		/// Contains the user profiles of the computer.
@@ -45,6 +45,6 @@ namespace OpenNETCF.Win32
 		/// <remarks>
 		/// Defines the root of all user profiles, including the default user preferences.
 		/// </remarks>
-		public static readonly RegistryKey Users = new RegistryKey(0x80000003, @"\HKEY_USERS", true, true);
+		public static readonly RegistryKey Users = new RegistryKey((uint)RootKeys.Users, @"\HKEY_USERS", true, true);
 	}
 }
