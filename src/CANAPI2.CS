@@ -11,8 +11,8 @@ using System.Windows.Forms;
 
 class CanApi2
 {
-  public const uint MAX_STANDARD_ID = (uint) 0x7FF;
-  public const uint MAX_EXTENDED_ID = (uint) 0x1FFFFFFF;
+  public const uint MAX_STANDARD_ID = 0x7FF;
+  public const uint MAX_EXTENDED_ID = 0x1FFFFFFF;
 
   // physikalische Baudrate der Busleitung
   // (die deutlich geringere Datenrate hängt von der Systemverzögerung ab)

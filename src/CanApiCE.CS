@@ -11,8 +11,8 @@ using System.Windows.Forms;
 
 class CanApiCE
 {
-  public const uint MAX_STANDARD_ID = (uint) 0x7FF;
-  public const uint MAX_EXTENDED_ID = (uint) 0x1FFFFFFF;
+  public const uint MAX_STANDARD_ID = 0x7FF;
+  public const uint MAX_EXTENDED_ID = 0x1FFFFFFF;
 
   // Frequenz/Baudrate
   public const int BAUD_1M = 0x0014;
